@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.ServiceProcess;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace CSService
 {
@@ -63,13 +64,18 @@ namespace CSService
 		
 		protected void ServiceMain()
 		{
+			this.nIcon = new ForNotifyIcon();
 			// i runs from 0 to 60, so there are up to 61 passes of about one second each, roughly
-			// a minute, ending on the pass after Stop sets the event.
-			for(int i = 0; (Signaled == false) && (i <= 60); i++)
+			// a minute, ending on the pass after Stop sets the event or Quit is chosen from the menu.
+			for(int i = 0; (Signaled == false) && (this.nIcon.Quitting == false) && (i <= 60); i++)
 			{
 				Signaled = this.m_shutdownEvent.WaitOne(1, true); 			
+				Application.DoEvents();
 				Thread.Sleep(new TimeSpan(0, 0, 1)); 
 			}
+			this.nIcon.Dispose();
+			// Under Mono the icon leaves the tray only when messages are pumped after Dispose.
+			Application.DoEvents();
 		}
 
 		protected override void OnStop()
